@@ -71,6 +71,9 @@ public class GameScenes
     static void BuildLevel(bool obstacleMovesLeftAndRight, bool firstPerson)
     {
         AddBox("Ground", new Vector3(0, 0, 50), new Vector3(15, 1, 110));
+        // Made before the ball, so that its Update runs first and sees the first key press a frame
+        // after the ball does, as a script execution order would set it
+        var timer = new GameObject("Timer").AddComponent<Timer>();
 
         var ball = AddBox("Ball", new Vector3(0, 1, 0), new Vector3(1, 1, 1));
         ball.tag = "Player";
@@ -103,9 +106,8 @@ public class GameScenes
         gameManager.levelCompleteUI = panel;
         gameManager.restartDelay = 1;
 
-        var timer = new GameObject("Timer").AddComponent<Timer>();
         timer.timerText = AddLabel("Time", "00:00:00", null);
-        timer.endTimeText = AddLabel("End Time", "Time: ", panel);
+        timer.endTimeText = AddLabel("End Time", "Finished in ", panel);
         timer.player = movement;
         timer.gameManager = gameManager;
 
