@@ -88,8 +88,10 @@ namespace UnityEngine
             {
                 body.position = body.position + body.velocity * step;
                 var own = body.gameObject.GetComponent<Collider>();
+                if (own == null)
+                    continue;
                 foreach (var other in colliders)
-                    if (own != null && other != own && Overlap(own.transform, other.transform) && touching.Add((own, other)) && !contacts.Contains((own, other)))
+                    if (other != own && Overlap(own.transform, other.transform) && touching.Add((own, other)) && !contacts.Contains((own, other)))
                         Touch(own, other);
             }
             contacts = touching;
