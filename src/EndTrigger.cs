@@ -20,8 +20,8 @@ public class EndTrigger : MonoBehaviour
         if (GlobalControl.instance.restart)
             ResetLevelNumbersIfGameRestartsWithRestartButton(); // If user starts new game, next tiem he reaches Lvl 1 we reset the values
 
-        // A failed level does not record a time or advance the counters.
-        if (!gameManager.gameHasEnded)
+        // A failed or already completed level does not record a time or advance the counters.
+        if (!gameManager.gameHasEnded && !gameManager.levelComplete)
         {
             CompleteLevel();
             DisplayLevelNumber();
