@@ -50,7 +50,7 @@ public class MovingObject : MonoBehaviour
         if (moveVertically) // Create our own set of horizontil and vertical movement
             MoveObjectVertical();
         else
-            MoveObjecHorizontal();
+            MoveObjectHorizontal();
     }
 
     void GetGroundWidth()
@@ -75,7 +75,7 @@ public class MovingObject : MonoBehaviour
         }
     }
 
-    void MoveObjecHorizontal()
+    void MoveObjectHorizontal()
     {
         // keepGoing keeps the object moving after a reload, even while timeSinceLevelLoad is below
         // startDelay.
