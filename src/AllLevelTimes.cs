@@ -15,7 +15,7 @@ public class AllLevelTimes : MonoBehaviour
 
     //Used to store the needed values for display
     double totalTimes;
-    double miliseconds;
+    double hundredths;
     double seconds;
     double minutes;
 
@@ -30,11 +30,11 @@ public class AllLevelTimes : MonoBehaviour
         {
             // Two decimal places of the seconds. For example, 75.437 gives 7543 % 100 = 43
             // hundredths, 15 seconds and 1 minute, shown as 01:15:43.
-            miliseconds = (int)(GlobalControl.instance.levels[i] * 100) % 100;
+            hundredths = (int)(GlobalControl.instance.levels[i] * 100) % 100;
             seconds = (int)(GlobalControl.instance.levels[i] % 60);
             minutes = (int)(GlobalControl.instance.levels[i] / 60);
 
-            levelTimes[i] = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, miliseconds);
+            levelTimes[i] = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
             totalTimes += GlobalControl.instance.levels[i];
 
         }
@@ -57,12 +57,12 @@ public class AllLevelTimes : MonoBehaviour
 
         //Display total End time
 
-        miliseconds = (int)(totalTimes * 100) % 100;
+        hundredths = (int)(totalTimes * 100) % 100;
         seconds = (int)(totalTimes % 60);
         minutes = (int)(totalTimes / 60);
 
         total = GameObject.Find("TOTAL").GetComponent<Text>();
         // Appends rather than replaces, so the label's own text is kept as a prefix.
-        total.text += string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, miliseconds);
+        total.text += string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
     }
 }

@@ -11,7 +11,7 @@ public class Timer : MonoBehaviour
 
     double decreaseTimer;
     double time;
-    double miliseconds;
+    double hundredths;
     double seconds;
     double minutes;
 
@@ -39,11 +39,11 @@ public class Timer : MonoBehaviour
     {
         levelCompleteTime = time = Time.time - decreaseTimer;
 
-        miliseconds = (int)(time * 100) % 100;
+        hundredths = (int)(time * 100) % 100;
         seconds = (int)(time % 60);
         minutes = (int)(time / 60);
 
-        timerText.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, miliseconds); //Displays updated time
+        timerText.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths); //Displays updated time
     }
 
     public double LevelCompleteTime()
@@ -55,6 +55,6 @@ public class Timer : MonoBehaviour
     {
         // Uses the fields from the last timer update. It must be called after the timer has run at
         // least once, or it shows 00:00:00.
-        endTimeText.text += string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, miliseconds); //Displays updated time
+        endTimeText.text += string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths); //Displays updated time
     }
 }
