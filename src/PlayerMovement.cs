@@ -74,9 +74,8 @@ public class PlayerMovement : MonoBehaviour
 
     private void EndGameIfPlayerFallsDown()
     {
-        // A position beyond ±8 on x counts as falling off. This must match the track width. The
-        // single | evaluates both sides, which has no side effect here.
-        if (rb.position.x <= -8 | rb.position.x >= 8)
+        // A position beyond ±8 on x counts as falling off. This must match the track width.
+        if (rb.position.x <= -8 || rb.position.x >= 8)
         {
             FindObjectOfType<GameManager>().EndGame();
         }
