@@ -52,7 +52,7 @@ public class PlayerMovement : MonoBehaviour
     {
         if (moveBackwards)
         {
-            rb.AddForce(0, 0, (-zForce) * Time.deltaTime); // Add backward force
+            rb.AddForce(0, 0, -zForce * Time.deltaTime); // Add backward force
         }
     }
 
@@ -60,7 +60,7 @@ public class PlayerMovement : MonoBehaviour
     {
         if (moveLeft)
         {
-            rb.AddForce((-xForce) * Time.deltaTime, 0, 0, ForceMode.VelocityChange);
+            rb.AddForce(-xForce * Time.deltaTime, 0, 0, ForceMode.VelocityChange);
         }
     }
 
