@@ -181,7 +181,7 @@ public class GameTests
 
         // Braking into the end, backing out of it and rolling in again counts the level once
         Play(finishLevel[..4]);
-        Play("wait 2.6", "hold s 1.95", "hold s 0.35", "hold w 0.5");
+        Play("wait 2.6", "hold s 2.32", "hold w 0.5");
         Assert.Equal("Level 2", Label("Level").text);
         Assert.Equal("Finished in " + Label("Time").text, Label("End Time").text);
     }
